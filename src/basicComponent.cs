@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
-using SLoS.utility;
 using SLoS.EComponents;
 using SLoS;
 using SLoS.Drawing;

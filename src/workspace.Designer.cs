@@ -41,13 +41,13 @@ namespace SLoS {
 
         public void setComCollection(SLoS.ComponentContainer.ComCollection ncc) {
             foreach (SLoS.EComponents.EComponent thing in this.coll.getIEnumerator()) {
-                this.Controls.Remove(thing);
+                this.Controls.Remove((Control)thing);
             }
 
             this.coll = ncc;
 
             foreach (SLoS.EComponents.EComponent thing in this.coll.getIEnumerator()) {
-                this.Controls.Add(thing);
+                this.Controls.Add((Control)thing);
             }
         }
         public SLoS.ComponentContainer.ComCollection getComCollection() {return coll; }
@@ -124,7 +124,7 @@ namespace SLoS {
                 sx = getNearestGridValue(sx);
                 sy = getNearestGridValue(sy);
                 
-                Controls.Add(resp);
+                Controls.Add((Control)resp);
                 coll.add(resp);
                 resp.Top = sy;
                 resp.Left = sx;

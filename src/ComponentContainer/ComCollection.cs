@@ -54,9 +54,9 @@ namespace SLoS.ComponentContainer
             w.comCollection = this;
             wireList.Add(w);
         }
-        public IEnumerator getIEnumerator()
+        public IEnumerable getIEnumerator()
         {
-            return partList.GetEnumerator();
+            return partList;
         }
         public IEnumerator getWireNumerator()
         {
