@@ -67,6 +67,10 @@ namespace SLoS
         }
         private void basicComponent_Paint(object sender, PaintEventArgs e)
         {
+            foreach (drawable d in comps)
+            {
+                if (d != null) { d.draw(e.Graphics); }
+            }
         }
 
         /// <summary>

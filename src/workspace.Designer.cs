@@ -113,7 +113,7 @@ namespace SLoS {
                 else
                 {
 
-                    tempWire = new wire(new primitivePoint(e.X, e.Y));
+                    tempWire = new wire(new primitivePoint(e.X, e.Y), new primitivePoint(e.X, e.Y));
                     tempWire.logicState = EComponents.logicStates.PINK;
                 }
             }
@@ -152,6 +152,7 @@ namespace SLoS {
                     coll.add(tempWire);
                 }
                 tempWire = null;
+                Refresh();
             }
             else {
                 if (selectedWir != null) { }
@@ -168,6 +169,19 @@ namespace SLoS {
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// While a wire is selected, Delete goes to workspace_KeyUp even when a part has the focus.
+        /// </summary>
+        protected override bool ProcessKeyPreview(ref Message m)
+        {
+            if (selectedWir != null && (Keys)(int)m.WParam == Keys.Delete && (m.Msg == 0x100 || m.Msg == 0x101))
+            {
+                if (m.Msg == 0x101) { workspace_KeyUp(this, new KeyEventArgs(Keys.Delete)); }
+                return true;
+            }
+            return base.ProcessKeyPreview(ref m);
         }
 
         private void workspace_KeyUp(object sender, KeyEventArgs e)

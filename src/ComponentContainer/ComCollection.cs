@@ -101,7 +101,7 @@ namespace SLoS.ComponentContainer
                 // Takes a fresh snapshot each pass because splitting adds wires to wireList while
                 // the loop runs.
                 wire[] w = wires;
-                for (int i = 0; i < w.Length - 1 && !occured; i++)
+                for (int i = 0; i < w.Length && !occured; i++)
                 {
                     wire c = w[i];
                     for (int j = 0; j < w.Length && !occured; j++)
@@ -116,11 +116,10 @@ namespace SLoS.ComponentContainer
                                 occured = true;
                                 Console.WriteLine("Split occured");
                             }
-                            // A split at the second endpoint does not restart the pass, so the
-                            // scan goes on over the old snapshot.
                             if (w[j].isOnWire(c.Point2))//handle splitting
                             {
                                 add(w[j].splitWire(c.Point2));
+                                occured = true;
                                 Console.WriteLine("Split occured");
                             }
                         }
