@@ -126,8 +126,8 @@ namespace SLoS {
                 
                 Controls.Add((Control)resp);
                 coll.add(resp);
-                resp.Top = sy;
-                resp.Left = sx;
+                resp.setY(sy);
+                resp.setX(sx);
                 
 
                 pComp = null;

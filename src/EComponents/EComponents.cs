@@ -22,7 +22,5 @@ namespace SLoS.EComponents
         void setX(int value);
         void setY(int value);
         primitiveItem getPrimitiveItem();
-        int Top { get; set; }
-        int Left { get; set; }
     }
 }
