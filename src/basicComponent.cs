@@ -74,8 +74,8 @@ namespace SLoS
         }
 
         /// <summary>
-        /// Only presses at least 5 pixels inside the left and right edges record a drag anchor;
-        /// presses in those edge strips hand focus back to the parent.
+        /// Every press records a drag anchor; presses within 5 pixels of the left and right edges
+        /// also hand focus back to the parent.
         /// </summary>
         private void basicComponent_MouseDown(object sender, MouseEventArgs e)
         {
@@ -86,6 +86,8 @@ namespace SLoS
             }
             else
             {
+                mdx = e.X;
+                mdy = e.Y;
                 Parent.Select();
             }
         }

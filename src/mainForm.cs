@@ -99,16 +99,19 @@ namespace SLoS
         private void openToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (ser == null) { System.Console.WriteLine("Ser is null"); }
-            // Throws if datadum.xml is not in the current working directory.
-            System.IO.TextReader fileStream = new StreamReader("datadum.xml");
+            // Without datadum.xml in the current working directory the workspace stays as it is.
+            System.IO.TextReader fileStream;
+            try { fileStream = new StreamReader("datadum.xml"); }
+            catch (FileNotFoundException) { System.Console.WriteLine("datadum.xml not found"); return; }
             if (fileStream == null) {System.Console.WriteLine("R is null"); }
             // DTDs are refused and no resolver is set, so the file cannot pull in external
             // entities.
             XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
             // The cast holds because the serializer was built for ComCollection; malformed XML
             // throws here.
-            ComCollection fromExport = (ComCollection)ser.Deserialize(XmlReader.Create(fileStream, settings));
-            fileStream.Close();
+            ComCollection fromExport;
+            try { fromExport = (ComCollection)ser.Deserialize(XmlReader.Create(fileStream, settings)); }
+            finally { fileStream.Close(); }
             // The old parts' controls are removed before the loaded ones are added.
             workspace1.setComCollection(fromExport);
             // Wires are painted rather than hosted as controls, so a repaint is needed to show

@@ -76,7 +76,7 @@ namespace SLoS {
             if (pComp!=null) {
                 int sx = cx - pComp.comWidth() / 2;
                 int sy = cy - pComp.comHeight() / 2;
-                e.Graphics.DrawRectangle(new Pen(Brushes.Blue, 2), sx, sy, pComp.comWidth(), pComp.comHeight());
+                using (Pen pen = new Pen(Brushes.Blue, 2)) { e.Graphics.DrawRectangle(pen, sx, sy, pComp.comWidth(), pComp.comHeight()); }
             }
 
             coll.renderAllWires(e.Graphics);
@@ -155,8 +155,8 @@ namespace SLoS {
                 Refresh();
             }
             else {
-                if (selectedWir != null) { }
-                else { 
+                selectedWir = null;
+                { 
                     System.Console.WriteLine("Wire testing");
                     primitivePoint p = new primitivePoint(e.X, e.Y);
                     System.Collections.IEnumerator enumer =  coll.getWireNumerator();

@@ -160,6 +160,20 @@ namespace SLoS.Tests
 
             Assert.Empty(Coll.wires);
             Assert.Single(Coll.chips);
+
+            // A click elsewhere moves the selection; a click on empty space clears it.
+            Click("wire");
+            Drag(9, 9, 90, 9);
+            Drag(9, 27, 90, 27);
+            Click("Selector");
+            Mouse(ws, "OnMouseUp", 45, 9);
+            Mouse(ws, "OnMouseUp", 45, 27);
+            KeyUp(part, Keys.Delete);
+            Assert.Equal(new primitivePoint(90, 9), Assert.Single(Coll.wires).Point2);
+            Mouse(ws, "OnMouseUp", 45, 9);
+            Mouse(ws, "OnMouseUp", 45, 45);
+            KeyUp(part, Keys.Delete);
+            Assert.Single(Coll.wires);
         }
 
         [Fact]
@@ -188,6 +202,8 @@ namespace SLoS.Tests
             Directory.SetCurrentDirectory(dir);
             try
             {
+                // With no datadum.xml yet, Open leaves the workspace as it is.
+                Click("openToolStripMenuItem");
                 PlacePart(100, 100);
                 Click("wire");
                 Drag(9, 9, 90, 9);

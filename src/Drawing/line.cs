@@ -28,7 +28,7 @@ namespace SLoS.Drawing
 
         public void draw(Graphics g)
         {
-            g.DrawLine(new Pen(Brushes.Black, th), x1, y1, x2, y2);
+            using (Pen pen = new Pen(Brushes.Black, th)) { g.DrawLine(pen, x1, y1, x2, y2); }
         }
     }
 }

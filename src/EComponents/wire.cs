@@ -129,7 +129,7 @@ namespace SLoS.EComponents
             else if (logLevel == logicStates.DRAW) { c = System.Drawing.Color.DarkGray; }
             
             
-            g.DrawLine(new System.Drawing.Pen(c, 3), Point1.X, Point1.Y, Point2.X, Point2.Y);
+            using (System.Drawing.Pen pen = new System.Drawing.Pen(c, 3)) { g.DrawLine(pen, Point1.X, Point1.Y, Point2.X, Point2.Y); }
             // Dots 7 pixels wide, offset by 4 to sit roughly centred on each end.
             g.FillEllipse(System.Drawing.Brushes.Black, Point1.X - 4, Point1.Y - 4, 7, 7);
             g.FillEllipse(System.Drawing.Brushes.Black, Point2.X - 4, Point2.Y - 4, 7, 7);
