@@ -18,7 +18,7 @@ namespace SLoS {
         private SLoS.EComponents.IComponentFactory pComp = null;
         private SLoS.ComponentContainer.ComCollection coll = null;
 
-        private wire selectedWir = null;
+        private wire selectedWire = null;
         
 
         public workspace() {
@@ -155,7 +155,7 @@ namespace SLoS {
                 Refresh();
             }
             else {
-                selectedWir = null;
+                selectedWire = null;
                 { 
                     System.Console.WriteLine("Wire testing");
                     primitivePoint p = new primitivePoint(e.X, e.Y);
@@ -163,7 +163,7 @@ namespace SLoS {
                     while (enumer.MoveNext()) {
                         wire nw = (wire)enumer.Current;
                         if (nw.isOnWire(p)) {
-                            selectedWir = nw;
+                            selectedWire = nw;
                             System.Console.WriteLine("Wire selected");
                         }
                     }
@@ -176,7 +176,7 @@ namespace SLoS {
         /// </summary>
         protected override bool ProcessKeyPreview(ref Message m)
         {
-            if (selectedWir != null && (Keys)(int)m.WParam == Keys.Delete && (m.Msg == 0x100 || m.Msg == 0x101))
+            if (selectedWire != null && (Keys)(int)m.WParam == Keys.Delete && (m.Msg == 0x100 || m.Msg == 0x101))
             {
                 if (m.Msg == 0x101) { workspace_KeyUp(this, new KeyEventArgs(Keys.Delete)); }
                 return true;
@@ -187,9 +187,9 @@ namespace SLoS {
         private void workspace_KeyUp(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Delete) {
-                if (selectedWir != null) {
-                    coll.notifyPartRemove(selectedWir);
-                    selectedWir = null;
+                if (selectedWire != null) {
+                    coll.notifyPartRemove(selectedWire);
+                    selectedWire = null;
                     Refresh();
                 }
             }
