@@ -40,13 +40,13 @@ namespace SLoS {
         }
 
         public void setComCollection(SLoS.ComponentContainer.ComCollection ncc) {
-            foreach (SLoS.EComponents.EComponent thing in this.coll.getIEnumerator()) {
+            foreach (SLoS.EComponents.EComponent thing in this.coll.getParts()) {
                 this.Controls.Remove((Control)thing);
             }
 
             this.coll = ncc;
 
-            foreach (SLoS.EComponents.EComponent thing in this.coll.getIEnumerator()) {
+            foreach (SLoS.EComponents.EComponent thing in this.coll.getParts()) {
                 this.Controls.Add((Control)thing);
             }
         }
@@ -159,7 +159,7 @@ namespace SLoS {
                 { 
                     System.Console.WriteLine("Wire testing");
                     primitivePoint p = new primitivePoint(e.X, e.Y);
-                    System.Collections.IEnumerator enumer =  coll.getWireNumerator();
+                    System.Collections.IEnumerator enumer =  coll.getWireEnumerator();
                     while (enumer.MoveNext()) {
                         wire nw = (wire)enumer.Current;
                         if (nw.isOnWire(p)) {

@@ -59,7 +59,7 @@ namespace SLoS.Tests
             Click("basicToolStripMenuItem");
             Mouse(ws, "OnMouseMove", x, y);
             Mouse(ws, "OnMouseDown", x, y);
-            return (basicComponent)Coll.getIEnumerator().Cast<object>().Last();
+            return (basicComponent)Coll.getParts().Cast<object>().Last();
         }
 
         static Bitmap Paint(Control c)

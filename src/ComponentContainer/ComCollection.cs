@@ -54,11 +54,11 @@ namespace SLoS.ComponentContainer
             w.comCollection = this;
             wireList.Add(w);
         }
-        public IEnumerable getIEnumerator()
+        public IEnumerable getParts()
         {
             return partList;
         }
-        public IEnumerator getWireNumerator()
+        public IEnumerator getWireEnumerator()
         {
             return wireList.GetEnumerator();
         }
