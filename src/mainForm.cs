@@ -119,13 +119,13 @@ namespace SLoS
             workspace1.Refresh();
         }
 
-        private void toolStripButton1_Click_1(object sender, EventArgs e)
+        private void wire_Click(object sender, EventArgs e)
         {
             // Turning wire mode on also drops any part waiting to be placed.
             workspace1.placingWire = true;
         }
 
-        private void toolStripButton2_Click(object sender, EventArgs e)
+        private void Selector_Click(object sender, EventArgs e)
         {
             // Select mode: wire mode off and no pending part, so a mouse release tests for a wire
             // under the cursor.
@@ -243,7 +243,7 @@ namespace SLoS
             this.wire.Name = "wire";
             this.wire.Size = new System.Drawing.Size(23, 22);
             this.wire.Text = "Place wire";
-            this.wire.Click += new System.EventHandler(this.toolStripButton1_Click_1);
+            this.wire.Click += new System.EventHandler(this.wire_Click);
             // 
             // Selector
             // 
@@ -253,7 +253,7 @@ namespace SLoS
             this.Selector.Name = "Selector";
             this.Selector.Size = new System.Drawing.Size(23, 22);
             this.Selector.Text = "Select";
-            this.Selector.Click += new System.EventHandler(this.toolStripButton2_Click);
+            this.Selector.Click += new System.EventHandler(this.Selector_Click);
             // 
             // workspace1
             // 
