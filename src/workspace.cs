@@ -53,7 +53,7 @@ namespace SLoS {
         public SLoS.ComponentContainer.ComCollection getComCollection() {return coll; }
 
         public static int getNearestGridValue(int val) {
-            return (int)(Math.Round((double)val / 9.0d) * 9.0d);
+            return (int)(Math.Round(val / 9.0d) * 9.0d);
         }
 
         private void workspace_Load(object sender, EventArgs e)

@@ -43,12 +43,9 @@ namespace SLoS.EComponents
                 // Just exactly which point is the bond between endpoint 2 and point 1
                 int dx = Math.Abs(value.X - p1.X);
                 int dy = Math.Abs(value.Y - p1.Y);
-                primitivePoint bp;
 
-                if (dy > dx) { bp = new primitivePoint(p1.X, value.Y); }
-                else { bp = new primitivePoint(value.X, p1.Y); }
-
-                p2 = bp;
+                if (dy > dx) { p2 = new primitivePoint(p1.X, value.Y); }
+                else { p2 = new primitivePoint(value.X, p1.Y); }
             }     
         }
         public EComponents.logicStates logicState {
