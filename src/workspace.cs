@@ -156,16 +156,14 @@ namespace SLoS {
             }
             else {
                 selectedWire = null;
-                { 
-                    System.Console.WriteLine("Wire testing");
-                    primitivePoint p = new primitivePoint(e.X, e.Y);
-                    System.Collections.IEnumerator enumer =  coll.getWireEnumerator();
-                    while (enumer.MoveNext()) {
-                        wire nw = (wire)enumer.Current;
-                        if (nw.isOnWire(p)) {
-                            selectedWire = nw;
-                            System.Console.WriteLine("Wire selected");
-                        }
+                System.Console.WriteLine("Wire testing");
+                primitivePoint p = new primitivePoint(e.X, e.Y);
+                System.Collections.IEnumerator enumer =  coll.getWireEnumerator();
+                while (enumer.MoveNext()) {
+                    wire nw = (wire)enumer.Current;
+                    if (nw.isOnWire(p)) {
+                        selectedWire = nw;
+                        System.Console.WriteLine("Wire selected");
                     }
                 }
             }
