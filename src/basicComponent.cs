@@ -79,15 +79,11 @@ namespace SLoS
         /// </summary>
         private void basicComponent_MouseDown(object sender, MouseEventArgs e)
         {
-            if (((e.X>=5)&&(e.X<=this.Width-5)))
-            {
-                mdx = e.X;
-                mdy = e.Y;
-            }
+            mdx = e.X;
+            mdy = e.Y;
+            if (((e.X>=5)&&(e.X<=this.Width-5))) { }
             else
             {
-                mdx = e.X;
-                mdy = e.Y;
                 Parent.Select();
             }
         }
